@@ -1,0 +1,23 @@
+using System;
+
+[Serializable]
+public class SlideObjScript : UnityEngine.MonoBehaviour
+{
+    public float RailWidth = 0.2F;
+
+    public bool RightSideOnly;
+
+    public virtual void OnTriggerEnter(UnityEngine.Collider col)
+    {
+        ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).Slide(((UnityEngine.Component)this).transform, this.RailWidth, this.RightSideOnly);
+    }
+
+    public virtual void OnTriggerExit(UnityEngine.Collider col)
+    {
+        ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).StopSlide(((UnityEngine.Component)this).transform);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TrannyScript : UnityEngine.MonoBehaviour
+{
+    private float LastHit;
+
+    public virtual void OnTriggerEnter(UnityEngine.Collider col)
+    {
+        if (!(UnityEngine.Time.time >= this.LastHit + 0.5F))
+        {
+            Debug.Log("Time reject");
+        }
+        else if (((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).Grounded)
+        {
+            Debug.Log("Ground reject");
+        }
+        else
+        {
+            UnityEngine.Vector3 root = ((UnityEngine.Component)col).transform.root.forward;
+            root.y = 0F;
+            float num = UnityEngine.Vector3.Angle(((UnityEngine.Component)this).transform.forward, root);
+            if (num <= -35F || num >= 35F)
+            {
+                Debug.Log("angle reject");
+            }
+            else
+            {
+                ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).StartTranny(((UnityEngine.Component)this).transform);
+                this.LastHit = UnityEngine.Time.time;
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
