@@ -77,19 +77,19 @@ public partial class CreateCostumMapScript : MonoBehaviour
             {
 
                 if (kindarray[j] == 1) kindarray[j] = 3;
-                if (kindarray[j] == 2) kindarray[j] = 4;
-                if (kindarray[j] == 3) kindarray[j] = 5;
-                if (kindarray[j] == 4) kindarray[j] = 7;
-                if (kindarray[j] == 5) kindarray[j] = 8;
-                if (kindarray[j] == 6) kindarray[j] = 9;
-                if (kindarray[j] == 7) kindarray[j] = 11;
-                if (kindarray[j] == 8) kindarray[j] = 12;
-                if (kindarray[j] == 9) kindarray[j] = 6;
-                if (kindarray[j] == 11) kindarray[j] = 14;
-                if (kindarray[j] == 12) kindarray[j] = 16;
-                if (kindarray[j] == 13) kindarray[j] = 22;
-                if (kindarray[j] == 14) kindarray[j] = 21;
-                if (kindarray[j] == 15) kindarray[j] = 19;
+                else if (kindarray[j] == 2) kindarray[j] = 4;
+                else if (kindarray[j] == 3) kindarray[j] = 5;
+                else if (kindarray[j] == 4) kindarray[j] = 7;
+                else if (kindarray[j] == 5) kindarray[j] = 8;
+                else if (kindarray[j] == 6) kindarray[j] = 9;
+                else if (kindarray[j] == 7) kindarray[j] = 11;
+                else if (kindarray[j] == 8) kindarray[j] = 12;
+                else if (kindarray[j] == 9) kindarray[j] = 6;
+                else if (kindarray[j] == 11) kindarray[j] = 14;
+                else if (kindarray[j] == 12) kindarray[j] = 16;
+                else if (kindarray[j] == 13) kindarray[j] = 22;
+                else if (kindarray[j] == 14) kindarray[j] = 21;
+                else if (kindarray[j] == 15) kindarray[j] = 19;
 
 
             }
@@ -409,6 +409,7 @@ public void RampSet(bool val)
         {
             Destroy(InstRamp);
             InstRamp = null;
+            AcceptedPlace = true;
         }
     }
 
@@ -662,6 +663,12 @@ public void RampSet(bool val)
                             transform.rotation = ShowParkTrans.rotation;
                         }
                         ChangeRamp = true; Change = 0;
+                    }
+                    if (GUI.Button(new Rect(0, Screen.height * 0.5f, Screen.width * 0.2f, Screen.height * 0.1f), "Surroundings"))
+                    {
+                        transform.position = ShowSurroundTrans.position;
+                        transform.rotation = ShowSurroundTrans.rotation;
+                        Change = 2;
                     }
 
 
