@@ -172,25 +172,26 @@ public static class Scenes
             Engine.Prefab(prefab);
     }
 
-    // The skater's controller: a parameter set to a new value moves to a state.
+    // The skater's controller: a parameter set to a value moves to a state (from the state or tag named last).
     static void Controller(Animator anim)
     {
-        To(anim, "Fly", 1, "Fly", null);
-        To(anim, "Fly", 0, "SitIdle", null);
-        To(anim, "Trick", 0, "Fly", null);
-        To(anim, "Slide", 0, "Fly", null);
-        for (int n = 1; n <= 6; n++) To(anim, "Trick", n, TrickStateNames[n - 1], "Trick");
-        for (int n = 1; n <= 4; n++) To(anim, "Slide", n, TrickStateNames[7 + n], null);
+        To(anim, "Fly", 1, "Fly", null, null);
+        To(anim, "Fly", 0, "SitIdle", null, null);
+        To(anim, "Trick", 0, "Fly", null, "Trick");
+        To(anim, "Slide", 0, "Fly", null, "Grind");
+        for (int n = 1; n <= 6; n++) To(anim, "Trick", n, TrickStateNames[n - 1], "Trick", "Fly");
+        for (int n = 1; n <= 4; n++) To(anim, "Slide", n, TrickStateNames[7 + n], "Grind", null);
         anim.Play("SitIdle");
     }
 
-    static void To(Animator anim, string parameter, float value, string state, string tag)
+    static void To(Animator anim, string parameter, float value, string state, string tag, string from)
     {
         Animator.Transition t = new Animator.Transition();
         t.parameter = parameter;
         t.value = value;
         t.state = state;
         t.tag = tag;
+        t.from = from;
         anim.controller.Add(t);
     }
 

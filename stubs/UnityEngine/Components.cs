@@ -83,7 +83,8 @@ namespace UnityEngine
         public int tagHash;
     }
 
-    // Parameters, and a controller that the example gives: a parameter set to a new value moves to a state.
+    // Parameters, and a controller that the example gives: setting a parameter to a value moves to a
+    // state, from any state or only from the state (or the tag) that the transition names.
     public sealed class Animator : Behaviour
     {
         public class Transition
@@ -92,6 +93,7 @@ namespace UnityEngine
             public float value;
             public string state;
             public string tag;
+            public string from;
         }
 
         public List<Transition> controller = new List<Transition>();
@@ -126,11 +128,9 @@ namespace UnityEngine
 
         void Set(string name, float value)
         {
-            float old;
-            parameters.TryGetValue(name, out old);
             parameters[name] = value;
-            if (old == value) return;
-            Transition t = controller.Find(c => c.parameter == name && c.value == value);
+            Transition t = controller.Find(c => c.parameter == name && c.value == value && (c.from == null
+                || StringToHash("Base Layer." + c.from) == current.nameHash || StringToHash(c.from) == current.tagHash));
             if (t == null) return;
             Play(t.state);
             current.tagHash = t.tag == null ? 0 : StringToHash(t.tag);
