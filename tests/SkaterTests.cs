@@ -61,6 +61,10 @@ public class SkaterTests
         Assert.True(Land());
         Assert.Contains("Label: 100\n", Play.Run("wait 1"));
         Assert.Contains("Label: Switch", Game.Screen());
+        GameObject[] released = GameObject.FindGameObjectsWithTag("Label");
+        Assert.True(released[0].transform.position.y > 0.85f);
+        Play.Run("wait 80");
+        Assert.All(released, label => Assert.False(label));
     }
 
     [Fact]
