@@ -172,5 +172,9 @@ public class RuleTests
         screen = Play.Run("drag 500 300 480 300 2");
         Assert.DoesNotContain("Cant place ramp here", screen);
         Assert.Contains("Button: Accept\n", screen);
+
+        Assert.Contains("Button: Accept (disabled)", Play.Run("drag 480 300 500 300 2"));
+        screen = Play.Run("click Cancel", "click Edit/Delete Ramp", "drag 512 384 512 384");
+        Assert.Contains("Button: Accept\n", screen);
     }
 }

@@ -35,14 +35,14 @@ public class PlayerPrefsX
     public static int[] GetIntArray(string key)
     {
         List<int> list = new List<int>();
-        GetValue(key, list, ArrayType.Int32, 1, IntListAdapter.Adapt(ConvertToInt));
+        GetValue(key, list, 1, IntListAdapter.Adapt(ConvertToInt));
         return list.ToArray();
     }
 
     public static UnityEngine.Vector3[] GetVector3Array(string key)
     {
         List<UnityEngine.Vector3> list = new List<UnityEngine.Vector3>();
-        GetValue(key, list, ArrayType.Vector3, 3, Vector3ListAdapter.Adapt(ConvertToVector3));
+        GetValue(key, list, 3, Vector3ListAdapter.Adapt(ConvertToVector3));
         return list.ToArray();
     }
 
@@ -57,18 +57,12 @@ public class PlayerPrefsX
         return true;
     }
 
-    private static void GetValue(string key, IList list, ArrayType arrayType, int vectorNumber, ListMarshaller convert)
+    private static void GetValue(string key, IList list, int vectorNumber, ListMarshaller convert)
     {
         if (!UnityEngine.PlayerPrefs.HasKey(key))
             return;
 
         byte[] bytes = Convert.FromBase64String(UnityEngine.PlayerPrefs.GetString(key));
-        if (bytes.Length == 0 || bytes[0] != (byte)arrayType)
-        {
-            UnityEngine.Debug.Log(key + " is not a " + arrayType + " array");
-            return;
-        }
-
         int count = (bytes.Length - 1) / (vectorNumber * 4);
         for (int i = 0; i < count; i++)
             convert(list, bytes);

@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        float fieldOfView = 60;
 
         public static Camera main
         {

@@ -18,7 +18,7 @@ namespace UnityEngine
 
         // The builders of the levels, by number: Application.LoadLevel runs one at the end of the frame.
         public static Dictionary<int, Action> Levels = new Dictionary<int, Action>();
-        public static int Frame;
+        static int Frame;
 
         class Routine
         {

@@ -74,7 +74,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space,
         A,
@@ -98,10 +97,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch

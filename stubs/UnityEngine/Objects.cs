@@ -119,7 +119,7 @@ namespace UnityEngine
             set { activeSelf = value; }
         }
 
-        public bool activeInHierarchy { get { return activeSelf && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
+        internal bool activeInHierarchy { get { return activeSelf && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
 
         public Component AddComponent(Type type)
         {
