@@ -125,6 +125,32 @@ public class SkaterTests
     }
 
     [Fact]
+    public void OffARailTheSkaterFallsWhenTheBalanceTipsOrDropsDownFromALedge()
+    {
+        Play.Park();
+        Play.RideTo(20);
+        Assert.True(Play.Until(() => Play.Get<Transform>(Skater, "Sliding") != null, 30));
+        Play.Run("wait 2");
+        Play.Set(Skater, "Balance", -0.999f);
+        Play.Set(Skater, "BalanceDir", -1);
+        Assert.True(Play.Until(() => Play.Find("RagDollPfb(Clone)") != null, 5));
+
+        Play.Park();
+        Play.RideTo(20);
+        Play.Until(() => Play.Get<Transform>(Skater, "Sliding") != null, 30);
+        Play.Find("Rail(Clone)").layer = 12;
+        Assert.Contains("DropDown", Play.Run("wait 1"));
+        Skater.OnPC = false;
+        Touch drop = new Touch();
+        drop.position = new Vector2(Screen.width * 0.8f, Screen.height * 0.6f - Screen.width * 0.1f);
+        Input.touches = new Touch[] { drop };
+        Assert.True(Play.Until(() => Play.Get<Transform>(Skater, "Sliding") == null, 10));
+        Assert.True(Skater.IsState(Animator.StringToHash("Base Layer.DropDownRight")) || Skater.IsState(Animator.StringToHash("Base Layer.DropDownLeft")));
+        Assert.True(Play.Until(() => Skater.Grounded, 100));
+        Assert.Null(Play.Find("RagDollPfb(Clone)"));
+    }
+
+    [Fact]
     public void JumpingIntoTheTransitionStartsIt()
     {
         Play.Park();
@@ -184,16 +210,22 @@ public class SkaterTests
         Assert.True(Skater.transform.Find("Sounds").GetComponent<SoundScript>().DriveSound.isPlaying);
     }
 
-    [Fact]
-    public void TouchAndTiltDriveTheSkaterWhenNotOnAPc()
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void TouchAndTiltDriveTheSkaterWhenNotOnAPc(int controlWith)
     {
         Game.Start();
+        PlayerPrefs.SetInt("ControlWith", controlWith);
         Scenes.PlayerPfb.GetComponent<PlayerScript>().OnPC = false;
         Play.Run("click Play", "wait 5");
+        float buttons = controlWith == 0 ? Screen.height * 0.7f : Screen.height * 0.45f;
         Touch forward = new Touch();
-        forward.position = new Vector2(Screen.width * 0.9f, Screen.height * 0.7f - Screen.width * 0.05f);
-        Input.touches = new Touch[] { forward };
-        Input.acceleration = new Vector3(0.5f, 0, 0);
+        forward.position = new Vector2(Screen.width * 0.9f, buttons - Screen.width * 0.05f);
+        Touch right = new Touch();
+        right.position = new Vector2(Screen.width * 0.25f, Screen.height * 0.6f - Screen.width * 0.05f);
+        Input.touches = new Touch[] { forward, right };
+        Input.acceleration = new Vector3(controlWith == 0 ? 0.5f : 0, 0, 0);
         Play.Run("wait 50");
         Assert.True(Speed > 5);
         Assert.True(Skater.transform.eulerAngles.y > 50);
