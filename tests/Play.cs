@@ -26,6 +26,14 @@ public static class Play
     public static MenuToMap Session { get { return Find("MenuToMapPfb(Clone)").GetComponent<MenuToMap>(); } }
     public static CreateCostumMapScript Editor { get { return Find("Main Camera").GetComponent<CreateCostumMapScript>(); } }
 
+    // A points or trick name label (a GUIText) on screen.
+    public static bool HasLabel(string text)
+    {
+        foreach (GameObject label in GameObject.FindGameObjectsWithTag("Label"))
+            if (label.GetComponent<GUIText>().text == text) return true;
+        return false;
+    }
+
     public static T Get<T>(object o, string field)
     {
         return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);

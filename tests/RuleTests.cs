@@ -6,13 +6,6 @@ public class RuleTests
 {
     static PlayerScript Skater { get { return Play.Skater; } }
 
-    static bool HasLabel(string text)
-    {
-        foreach (GameObject label in GameObject.FindGameObjectsWithTag("Label"))
-            if (label.GetComponent<GUIText>().text == text) return true;
-        return false;
-    }
-
     static void SaveParks(int count, int firstKind)
     {
         for (int i = 0; i < count; i++)
@@ -48,9 +41,9 @@ public class RuleTests
     {
         Play.Park();
         Play.Run("press W 50", "press Space", "wait 1", "press Alpha1 2", "press Alpha2 2", "press Alpha3 2", "press Alpha4 2");
-        Assert.False(HasLabel("Variety!"));
+        Assert.False(Play.HasLabel("Variety!"));
         Play.Run("press Alpha5 2");
-        Assert.True(HasLabel("Variety!"));
+        Assert.True(Play.HasLabel("Variety!"));
     }
 
     [Fact]

@@ -16,13 +16,6 @@ public class SkaterTests
 
     static bool Land() { return Play.Until(() => Skater.Grounded, 200); }
 
-    static bool HasLabel(string text)
-    {
-        foreach (GameObject label in GameObject.FindGameObjectsWithTag("Label"))
-            if (label.GetComponent<GUIText>().text == text) return true;
-        return false;
-    }
-
     [Fact]
     public void WAndSSetTheSpeedAAndDTurnAndTheDriveSoundFollows()
     {
@@ -56,8 +49,8 @@ public class SkaterTests
         Play.Run("press W 50");
         Assert.True(Jump());
         Play.Run("press D 25");
-        Assert.True(HasLabel("180 "));
-        Assert.True(HasLabel("100"));
+        Assert.True(Play.HasLabel("180 "));
+        Assert.True(Play.HasLabel("100"));
         Assert.True(Land());
         Assert.Contains("Label: 100\n", Play.Run("wait 1"));
         Assert.Contains("Label: Switch", Game.Screen());
@@ -74,8 +67,8 @@ public class SkaterTests
         Play.Run("press W 50");
         Jump();
         Play.Run("press E 45");
-        Assert.True(HasLabel("200"));
-        Assert.True(HasLabel("Frontflip "));
+        Assert.True(Play.HasLabel("200"));
+        Assert.True(Play.HasLabel("Frontflip "));
     }
 
     [Fact]
@@ -85,7 +78,7 @@ public class SkaterTests
         Play.Run("press W 50");
         Jump();
         Play.Run("press Alpha1 30");
-        Assert.True(HasLabel("Indy"));
+        Assert.True(Play.HasLabel("Indy"));
         Assert.True(Land());
         int score = Play.Get<int>(Play.Session, "PointsEarned");
         Assert.InRange(score, 150, 250);
@@ -116,7 +109,7 @@ public class SkaterTests
         Assert.True(Play.Until(() => Play.Get<Transform>(Skater, "Sliding") != null, 30));
         Play.Run("wait 5");
         Assert.NotNull(Play.Find("BalanceMeter"));
-        Assert.True(HasLabel("FiftyFifty"));
+        Assert.True(Play.HasLabel("FiftyFifty"));
         Assert.True(Jump());
         Assert.Null(Play.Get<Transform>(Skater, "Sliding"));
         Assert.Null(Play.Find("BalanceMeter"));
@@ -157,7 +150,7 @@ public class SkaterTests
         Play.RideTo(32);
         Jump();
         Assert.True(Play.Until(() => Skater.Trannying != null, 60));
-        Assert.True(HasLabel("Transition"));
+        Assert.True(Play.HasLabel("Transition"));
     }
 
     [Fact]

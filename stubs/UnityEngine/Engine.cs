@@ -67,14 +67,14 @@ namespace UnityEngine
             Frame++;
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (Behaviour b in Behaviours())
+            foreach (MonoBehaviour b in Behaviours())
             {
                 if (b.started) continue;
                 b.started = true;
                 MethodInfo start = Method(b, "Start", Type.EmptyTypes);
                 if (start == null) continue;
                 if (start.ReturnType == typeof(void)) Call(b, start);
-                else StartCoroutine((MonoBehaviour)b, (IEnumerator)Call(b, start));
+                else StartCoroutine(b, (IEnumerator)Call(b, start));
             }
             Physics.Step();
             Send("Update");
@@ -111,18 +111,18 @@ namespace UnityEngine
 
         internal static void AskLevel(int level) { levelAsked = level; }
 
-        static List<Behaviour> Behaviours()
+        static List<MonoBehaviour> Behaviours()
         {
-            List<Behaviour> found = new List<Behaviour>();
+            List<MonoBehaviour> found = new List<MonoBehaviour>();
             foreach (GameObject go in Active())
                 foreach (Component c in go.components)
-                    if (c is MonoBehaviour && ((Behaviour)c).enabled) found.Add((Behaviour)c);
+                    if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) found.Add((MonoBehaviour)c);
             return found;
         }
 
         static void Send(string message)
         {
-            foreach (Behaviour b in Behaviours())
+            foreach (MonoBehaviour b in Behaviours())
             {
                 MethodInfo m = Method(b, message, Type.EmptyTypes);
                 if (b.started && m != null && b.enabled && b.gameObject.activeInHierarchy) Call(b, m);
