@@ -150,22 +150,21 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            foreach (BoxCollider box in Colliders())
+            List<BoxCollider> all = Colliders();
+            List<Rigidbody> bodies = all.ConvertAll(c => c.Body());
+            foreach (BoxCollider box in all)
             {
                 Rigidbody body = box.rigidbody;
                 if (!body || body.isKinematic || box.isTrigger) continue;
                 Fall(body, box);
             }
-            List<BoxCollider> all = Colliders();
             List<KeyValuePair<BoxCollider, BoxCollider>> now = new List<KeyValuePair<BoxCollider, BoxCollider>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     BoxCollider a = all[i];
                     BoxCollider b = all[j];
-                    Rigidbody ra = a.Body();
-                    Rigidbody rb = b.Body();
-                    if ((a.isTrigger || b.isTrigger) && (ra || rb) && ra != rb && a.Overlaps(b))
+                    if ((a.isTrigger || b.isTrigger) && (bodies[i] || bodies[j]) && bodies[i] != bodies[j] && a.Overlaps(b))
                         now.Add(new KeyValuePair<BoxCollider, BoxCollider>(a, b));
                 }
             foreach (KeyValuePair<BoxCollider, BoxCollider> p in now)
