@@ -616,7 +616,7 @@ public class PlayerScript : MonoBehaviour {
 			if (a > 5) {
 				float dir = AngleDir(_transform.forward, SaltoModel.forward, _transform.right);
 				speed = Time.deltaTime*SpinSpeed*0.4f*dir;
-				SaltoModel.Rotate(SaltoModel.right * speed);
+				SaltoModel.Rotate(Vector3.right * -speed);
 				SaltoedThisJump += speed*-1;
 			}
 		}

@@ -72,6 +72,20 @@ public class SkaterTests
     }
 
     [Fact]
+    public void AShortFlipTurnsTheBoardBackToLevelAndLands()
+    {
+        Play.Park();
+        Play.Run("press W 50", "press D 25");
+        Jump();
+        Play.Run("press E 6", "wait 25");
+        Assert.False(Skater.Grounded);
+        Assert.True(Vector3.Angle(Skater.transform.forward, Play.Find("SaltoObj").transform.forward) <= 5);
+        Assert.True(Land());
+        Play.Run("wait 5");
+        Assert.Equal(0, Play.Get<int>(Play.Session, "FallenDownTimes"));
+    }
+
+    [Fact]
     public void AGrabScoresAsItIsHeld()
     {
         Play.Park();
@@ -183,14 +197,20 @@ public class SkaterTests
     [Fact]
     public void TheCameraFollowsWithTheSettingsAndTheSkillsAndMuteAreRead()
     {
-        Game.Start();
+        Play.Park();
+        SmoothFollow follow = Play.Find("MainCamPfb(Clone)").GetComponent<SmoothFollow>();
+        Assert.Equal(10, follow.distance);
+        Assert.Equal(5, follow.height);
+        Assert.Equal(2, follow.rotationDamping);
+
         PlayerPrefs.SetFloat("CamDistance", 4);
         PlayerPrefs.SetFloat("CamHeight", 2);
         PlayerPrefs.SetFloat("CamDamping", 3);
         PlayerPrefs.SetInt("Skills0", 10);
         PlayerPrefs.SetInt("Mute", 1);
+        Engine.LoadLevel(0);
         Play.Run("click Play", "wait 5");
-        SmoothFollow follow = Play.Find("MainCamPfb(Clone)").GetComponent<SmoothFollow>();
+        follow = Play.Find("MainCamPfb(Clone)").GetComponent<SmoothFollow>();
         Assert.Equal(4, follow.distance);
         Assert.Equal(2, follow.height);
         Assert.Equal(0, AudioListener.volume);
@@ -247,8 +267,10 @@ public class SkaterTests
         Play.Run("wait 30");
         edge.transform.position = Skater.transform.position + Vector3.forward * 0.5f;
         edge.transform.eulerAngles = new Vector3(0, 90, 0);
+        edge.AddComponent<BoxCollider>();
         Skater.VertSlide(edge.transform, true, 0);
         Assert.Equal(edge.transform, Play.Get<Transform>(Skater, "Sliding"));
         Assert.NotNull(Play.Find("BalanceMeter"));
+        Assert.True(Play.Until(() => Play.Get<int>(Skater, "LockForMove") == 0, 50));
     }
 }

@@ -4,6 +4,14 @@ using System.Collections;
 // The main menu, on the menu's "Main Camera" beside CreateCostumMapScript.
 public class MenuScript : MonoBehaviour {
 
+	// The follow camera's settings, SmoothFollow's own starting values, until some are stored.
+	public virtual void Start () {
+		if (PlayerPrefs.HasKey("CamDistance")) return;
+		PlayerPrefs.SetFloat("CamDistance", 10);
+		PlayerPrefs.SetFloat("CamHeight", 5);
+		PlayerPrefs.SetFloat("CamDamping", 2);
+	}
+
 	public virtual void LoadMap (int level) {
 		Application.LoadLevel(level);
 	}
