@@ -29,7 +29,7 @@ public static class Game
     public static string Run(string command)
     {
         string[] words = command.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        string rest = words.Length > 1 ? command.Trim().Substring(words[0].Length + 1) : string.Empty;
+        string rest = words.Length > 1 ? command.Trim().Substring(words[0].Length + 1).Trim() : string.Empty;
         string note = string.Empty;
         switch (words.Length == 0 ? string.Empty : words[0])
         {
@@ -52,7 +52,7 @@ public static class Game
             case "drag":
                 Vector3 from = new Vector3(Number(words, 1, 0), Number(words, 2, 0), 0);
                 Vector3 to = new Vector3(Number(words, 3, 0), Number(words, 4, 0), 0);
-                int steps = (int)Number(words, 5, 1);
+                int steps = Math.Max(1, (int)Number(words, 5, 1));
                 Input.mouseHeld = true;
                 for (int i = 0; i <= steps; i++)
                 {

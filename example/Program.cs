@@ -12,7 +12,11 @@ public static class Program
         {
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line.Trim());
-            Console.Write(Game.Run(line));
+            try { Console.Write(Game.Run(line)); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.Write(e.Message + "\n" + Game.Run(string.Empty));
+            }
         }
     }
 }

@@ -299,6 +299,8 @@ public class PlayerScript : MonoBehaviour {
 		Vector3 eul = from.eulerAngles;
 		eul = new Vector3(eul.x, eul.y+90, eul.z);
 		float a = _transform.eulerAngles.y - eul.y;
+		if (a > 180) a -= 360;
+		if (a < -180) a += 360;
 		if (a > 65 && a < 115 || a > -115 && a < -65) return;
 		
 		if (DoingTrick() || Anim.GetInteger("Trick") != 0) {FallOffSlide(1);return;}
@@ -1190,6 +1192,7 @@ public class PlayerScript : MonoBehaviour {
 			
 			//falls if too much salto
 			if (!SaltoFlipCheck()) {
+				AcceptAngle = myac;
 				StartCoroutine(Fall(true));
 				Debug.Log("Salto Land fail");
 				return;
@@ -1217,7 +1220,7 @@ public class PlayerScript : MonoBehaviour {
 			
 			//speed lose if too much back
 			if (salto < -10) {
-				float SaltoSpeed = Mathf.Clamp(salto, 10f, 40f);
+				float SaltoSpeed = Mathf.Clamp(-salto, 10f, 40f);
 				float SpeedAdd = SaltoSpeed*0.3f*airtime*1.5f;
 				SpeedAdd *= 2f;
 				Speed -= SpeedAdd;

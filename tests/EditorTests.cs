@@ -88,6 +88,9 @@ public class EditorTests
         Game.Start();
         Play.Run("click Custom Maps", "click Create New", "click Yes", "click Surroundings");
         Assert.Equal(Play.Find("ShowSurroundTrans").transform.position, Play.Find("Main Camera").transform.position);
+        Play.Run("click >", "click <");
+        Assert.NotNull(Play.Find("Terrain1(Clone)"));
+        Assert.Equal(Play.Editor.LightColors[0], Play.Find("Directional light").GetComponent<Light>().color);
         Play.Run("click >", "click Add Ramp", "click Accept", "click Save Map", "click Exit");
         Assert.Equal("MenuSkybox", RenderSettings.skybox.name);
 

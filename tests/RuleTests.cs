@@ -37,6 +37,22 @@ public class RuleTests
     }
 
     [Fact]
+    public void AFailedFlipLandingOnASlopeLeavesTheAcceptAngleAsItWas()
+    {
+        Play.Park();
+        Play.Run("press W 50", "press Space", "wait 1");
+        GameObject slope = new GameObject("Slope");
+        slope.layer = Scenes.Ground;
+        slope.transform.position = Skater.transform.position + Vector3.forward * 3;
+        slope.transform.eulerAngles = new Vector3(-20, 0, 0);
+        slope.AddComponent<BoxCollider>().size = new Vector3(10, 0.5f, 20);
+        Skater.SaltoModel.localEulerAngles = new Vector3(90, 0, 0);
+        Assert.True(Play.Until(() => Skater.Grounded, 100));
+        Assert.NotNull(Play.Find("RagDollPfb(Clone)"));
+        Assert.Equal(60, Play.Get<float>(Skater, "AcceptAngle"));
+    }
+
+    [Fact]
     public void FiveDifferentTricksInARowEarnTheVarietyBonus()
     {
         Play.Park();

@@ -608,6 +608,8 @@ public void RampSet(bool val)
                         if(Change == 1)
                         if (ShownRamp > 0) { ShownRamp--; DeleteAndSpawnRamp(ShownRamp); }
                         else { DeleteRamp(); Change = 0; }
+                        if (Change == 2 && CurrentSur > 0)
+                        { CurrentSur--; ChangeSkybox(CurrentSur); DeleteAndSpawnTerrain(CurrentSur); ChangeLightColor(CurrentSur);}
                     }
 
                     if (GUI.Button(new Rect(Screen.width * 0.1f, textypos, Screen.width * 0.1f, Screen.height * 0.1f), ">"))

@@ -46,7 +46,8 @@ public class MenuToMap : MonoBehaviour {
 
 		}
 
-		Transform SpawnObj = GameObject.Find("SpawnPos").transform;
+		GameObject spawn = GameObject.Find("SpawnPos");
+		Transform SpawnObj = spawn ? spawn.transform : null;
 		if (SpawnObj) {
 			RightPlace = true;
 			player = ((GameObject)Object.Instantiate(PlayerPfb, SpawnObj.position, SpawnObj.rotation)).transform;
