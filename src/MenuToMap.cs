@@ -64,12 +64,11 @@ public class MenuToMap : MonoBehaviour {
 	}
 
 	public virtual void InitializeThis () {
-		int Startpoints = 0;
 		TimeUp = false;
 		RightPlace = false;
 		ShowQuit = false;
 		TimeLeft = 180;
-		PointsEarned = (int) Startpoints;
+		PointsEarned = 0;
 		BeatRecord = false;
 		QuitTo = 0;
 		HighestTrick = 0;

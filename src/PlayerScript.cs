@@ -203,15 +203,15 @@ public class PlayerScript : MonoBehaviour {
 	
 	public void DoRagDoll () {
 		Transform otmodel = Model.FindChild("NewSkateboard3");
-		Transform otrig = Model.FindChild("NewSkateboard3/rig/root").transform;
+		Transform otrig = Model.FindChild("NewSkateboard3/rig/root");
 		Component[] otrigchild = otrig.GetComponentsInChildren(typeof(Transform));
 		Transform ragdoll = ((GameObject)Instantiate(RagDollPfb, Model.position, Model.rotation)).transform;
 		for (int i = 0; i < otmodel.childCount; i++) {
-			if (otmodel.GetChild(i).active && !otmodel.GetChild(i).name.Equals("rig")) ((Transform)ragdoll.FindChild(otmodel.GetChild(i).name)).active = true;
+			if (otmodel.GetChild(i).active && !otmodel.GetChild(i).name.Equals("rig")) ragdoll.FindChild(otmodel.GetChild(i).name).active = true;
 		}
 		Model.active = false;
 		
-		Component[] rigchild = ((Transform)ragdoll.FindChild("rig/root")).GetComponentsInChildren(typeof(Transform));
+		Component[] rigchild = ragdoll.FindChild("rig/root").GetComponentsInChildren(typeof(Transform));
 			
 		for (int i = 0; i < otrigchild.Length; i++) {
 			rigchild[i].transform.position = otrigchild[i].transform.position;

@@ -9,12 +9,12 @@ public class SlideObjScript : UnityEngine.MonoBehaviour
 
     public virtual void OnTriggerEnter(UnityEngine.Collider col)
     {
-        ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).Slide(((UnityEngine.Component)this).transform, this.RailWidth, this.RightSideOnly);
+        ((PlayerScript)col.transform.root.GetComponent(typeof(PlayerScript))).Slide(this.transform, this.RailWidth, this.RightSideOnly);
     }
 
     public virtual void OnTriggerExit(UnityEngine.Collider col)
     {
-        ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).StopSlide(((UnityEngine.Component)this).transform);
+        ((PlayerScript)col.transform.root.GetComponent(typeof(PlayerScript))).StopSlide(this.transform);
     }
 
     public virtual void Main()

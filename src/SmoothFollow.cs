@@ -16,23 +16,23 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        if (!((UnityEngine.Object)this.target))
+        if (!this.target)
             return;
 
         float target = this.target.eulerAngles.y;
         float target1 = this.target.position.y + this.height;
-        float y = ((UnityEngine.Component)this).transform.eulerAngles.y;
-        float y1 = ((UnityEngine.Component)this).transform.position.y;
+        float y = this.transform.eulerAngles.y;
+        float y1 = this.transform.position.y;
         y = UnityEngine.Mathf.LerpAngle(y,target,this.rotationDamping * UnityEngine.Time.deltaTime);
         y1 = UnityEngine.Mathf.Lerp(y1,target1,this.heightDamping * UnityEngine.Time.deltaTime);
         UnityEngine.Quaternion quaternion = UnityEngine.Quaternion.Euler(0F,y,0F);
-        ((UnityEngine.Component)this).transform.position = this.target.position;
-        ((UnityEngine.Component)this).transform.position = ((UnityEngine.Component)this).transform.position - quaternion * UnityEngine.Vector3.forward * this.distance;
+        this.transform.position = this.target.position;
+        this.transform.position = this.transform.position - quaternion * UnityEngine.Vector3.forward * this.distance;
         float y2 = y1;
-        UnityEngine.Vector3 position = ((UnityEngine.Component)this).transform.position;
+        UnityEngine.Vector3 position = this.transform.position;
         position.y = y2;
-        ((UnityEngine.Component)this).transform.position = position;
-        ((UnityEngine.Component)this).transform.LookAt(this.target);
+        this.transform.position = position;
+        this.transform.LookAt(this.target);
     }
 
     public virtual void Main()

@@ -12,22 +12,22 @@ public class TrannyScript : UnityEngine.MonoBehaviour
         {
             Debug.Log("Time reject");
         }
-        else if (((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).Grounded)
+        else if (((PlayerScript)col.transform.root.GetComponent(typeof(PlayerScript))).Grounded)
         {
             Debug.Log("Ground reject");
         }
         else
         {
-            UnityEngine.Vector3 root = ((UnityEngine.Component)col).transform.root.forward;
+            UnityEngine.Vector3 root = col.transform.root.forward;
             root.y = 0F;
-            float num = UnityEngine.Vector3.Angle(((UnityEngine.Component)this).transform.forward, root);
+            float num = UnityEngine.Vector3.Angle(this.transform.forward, root);
             if (num <= -35F || num >= 35F)
             {
                 Debug.Log("angle reject");
             }
             else
             {
-                ((PlayerScript)(((UnityEngine.Component)((UnityEngine.Component)col).transform.root).GetComponent(typeof(PlayerScript)))).StartTranny(((UnityEngine.Component)this).transform);
+                ((PlayerScript)col.transform.root.GetComponent(typeof(PlayerScript))).StartTranny(this.transform);
                 this.LastHit = UnityEngine.Time.time;
             }
         }

@@ -9,7 +9,7 @@ public class TriggerColRamp : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        this.Boss = (CreateCostumMapScript)((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(CreateCostumMapScript)));
+        this.Boss = (CreateCostumMapScript)UnityEngine.GameObject.Find("Main Camera").GetComponent(typeof(CreateCostumMapScript));
         this.InMe = 0;
     }
 

@@ -434,7 +434,7 @@ public void RampSet(bool val)
     public void AcceptRampSpot()
     {
         InstRamp.transform.parent = null;
-        Destroy((TriggerColRamp)InstRamp.GetComponent(typeof(TriggerColRamp)));
+        Destroy(InstRamp.GetComponent(typeof(TriggerColRamp)));
         InstRamp = null;
         ShownRamp = 0;
         Change = 0;
