@@ -922,9 +922,9 @@ public class PlayerScript : MonoBehaviour {
 		
 		_rigidbody.isKinematic = true;
 		TrannyTurn = 90;
-		Vector3 haha = _transform.forward*5;
-		haha.y = 0;
-		float tmp = Vector3.Angle(haha, transform.forward);
+		Vector3 flatforward = _transform.forward*5;
+		flatforward.y = 0;
+		float tmp = Vector3.Angle(flatforward, transform.forward);
 		TrannyTurn += tmp;
 		
 		Vector3 vec = new Vector3(0.6f, 0.4f, 0);

@@ -19,18 +19,17 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
         if (!this.target)
             return;
 
-        float target = this.target.eulerAngles.y;
-        float target1 = this.target.position.y + this.height;
-        float y = this.transform.eulerAngles.y;
-        float y1 = this.transform.position.y;
-        y = UnityEngine.Mathf.LerpAngle(y,target,this.rotationDamping * UnityEngine.Time.deltaTime);
-        y1 = UnityEngine.Mathf.Lerp(y1,target1,this.heightDamping * UnityEngine.Time.deltaTime);
-        UnityEngine.Quaternion quaternion = UnityEngine.Quaternion.Euler(0F,y,0F);
+        float wantedRotationAngle = this.target.eulerAngles.y;
+        float wantedHeight = this.target.position.y + this.height;
+        float currentRotationAngle = this.transform.eulerAngles.y;
+        float currentHeight = this.transform.position.y;
+        currentRotationAngle = UnityEngine.Mathf.LerpAngle(currentRotationAngle,wantedRotationAngle,this.rotationDamping * UnityEngine.Time.deltaTime);
+        currentHeight = UnityEngine.Mathf.Lerp(currentHeight,wantedHeight,this.heightDamping * UnityEngine.Time.deltaTime);
+        UnityEngine.Quaternion currentRotation = UnityEngine.Quaternion.Euler(0F,currentRotationAngle,0F);
         this.transform.position = this.target.position;
-        this.transform.position = this.transform.position - quaternion * UnityEngine.Vector3.forward * this.distance;
-        float y2 = y1;
+        this.transform.position = this.transform.position - currentRotation * UnityEngine.Vector3.forward * this.distance;
         UnityEngine.Vector3 position = this.transform.position;
-        position.y = y2;
+        position.y = currentHeight;
         this.transform.position = position;
         this.transform.LookAt(this.target);
     }

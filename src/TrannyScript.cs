@@ -18,10 +18,10 @@ public class TrannyScript : UnityEngine.MonoBehaviour
         }
         else
         {
-            UnityEngine.Vector3 root = col.transform.root.forward;
-            root.y = 0F;
-            float num = UnityEngine.Vector3.Angle(this.transform.forward, root);
-            if (num <= -35F || num >= 35F)
+            UnityEngine.Vector3 forward = col.transform.root.forward;
+            forward.y = 0F;
+            float angle = UnityEngine.Vector3.Angle(this.transform.forward, forward);
+            if (angle <= -35F || angle >= 35F)
             {
                 Debug.Log("angle reject");
             }

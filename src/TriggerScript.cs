@@ -5,9 +5,9 @@ public class TriggerScript : UnityEngine.MonoBehaviour
 {
     public virtual void OnTriggerEnter(UnityEngine.Collider col)
     {
-        UnityEngine.Transform transform = UnityEngine.GameObject.Find("SpawnPos").transform;
-        col.transform.root.position = transform.position;
-        col.transform.root.rotation = transform.rotation;
+        UnityEngine.Transform spawn = UnityEngine.GameObject.Find("SpawnPos").transform;
+        col.transform.root.position = spawn.position;
+        col.transform.root.rotation = spawn.rotation;
         this.StartCoroutine(((PlayerScript)col.transform.root.GetComponent(typeof(PlayerScript))).Fall(false));
     }
 

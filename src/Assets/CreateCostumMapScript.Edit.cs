@@ -9,13 +9,13 @@ public partial class CreateCostumMapScript
         string park = "Park" + val.ToString();
 
         int sur = PlayerPrefs.GetInt(park + "Sur") - 1;
-        int park2 = PlayerPrefs.GetInt(park + "Park") - 1;
+        int layout = PlayerPrefs.GetInt(park + "Park") - 1;
 
         int[] kinds = PlayerPrefsX.GetIntArray(park + "Kinds");
         Vector3[] pos = PlayerPrefsX.GetVector3Array(park + "Positions");
         Vector3[] eulers = PlayerPrefsX.GetVector3Array(park + "EulerAngles");
 
-        CurrentPark = park2;
+        CurrentPark = layout;
         DeleteAndSpawnTerrain(sur);
         ChangeSkybox(sur);
         ChangeLightColor(sur);

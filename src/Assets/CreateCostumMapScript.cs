@@ -248,14 +248,14 @@ public void RampSet(bool val)
             {
 
                     string nextpark = "Park" + (i + 1).ToString();
-                    int surr = PlayerPrefs.GetInt(nextpark + "Park");
+                    int layout = PlayerPrefs.GetInt(nextpark + "Park");
                     int sur = PlayerPrefs.GetInt(nextpark + "Sur");
                     int[] kinds = PlayerPrefsX.GetIntArray(nextpark + "Kinds");
                     Vector3[] pos = PlayerPrefsX.GetVector3Array(nextpark + "Positions");
                     Vector3[] eulers = PlayerPrefsX.GetVector3Array(nextpark + "EulerAngles");
 
                     string thispark = "Park" + i.ToString();
-                    PlayerPrefs.SetInt(thispark + "Park", surr);
+                    PlayerPrefs.SetInt(thispark + "Park", layout);
                     PlayerPrefs.SetInt(thispark + "Sur", sur);
                     PlayerPrefsX.SetIntArray(thispark + "Kinds", kinds);
                     PlayerPrefsX.SetVector3Array(thispark + "Positions", pos);
@@ -302,13 +302,13 @@ public void RampSet(bool val)
 
 
         int sur = PlayerPrefs.GetInt(park + "Sur")-1;
-        int park2 = PlayerPrefs.GetInt(park + "Park")-1;
+        int layout = PlayerPrefs.GetInt(park + "Park")-1;
 
         int[] kinds = PlayerPrefsX.GetIntArray(park + "Kinds");
         Vector3[] pos = PlayerPrefsX.GetVector3Array(park + "Positions");
         Vector3[] eulers = PlayerPrefsX.GetVector3Array(park + "EulerAngles");
 
-        CurrentPark = park2;
+        CurrentPark = layout;
         DeleteAndSpawnTerrain(sur);
         ChangeSkybox(sur);
         ChangeLightColor(sur);
@@ -323,11 +323,11 @@ public void RampSet(bool val)
       
         }
 
-        Transform fuckoff = GameObject.Find("SpawnPos").transform;
-        fuckoff.position = new Vector3(-950,1,-4);
-        fuckoff.parent = InstTerrain.transform;
+        Transform spawn = GameObject.Find("SpawnPos").transform;
+        spawn.position = new Vector3(-950,1,-4);
+        spawn.parent = InstTerrain.transform;
         InstTerrain.transform.Rotate(Vector3.right * -10);
-        fuckoff.parent = null;
+        spawn.parent = null;
     }
 
     public int MapCount()

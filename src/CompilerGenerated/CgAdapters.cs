@@ -13,9 +13,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((int[])arg0, arg1, arg2);
+            Receiver((int[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(IntArrayReceiver from)
@@ -34,9 +34,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((float[])arg0, arg1, arg2);
+            Receiver((float[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(FloatArrayReceiver from)
@@ -55,9 +55,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((UnityEngine.Vector2[])arg0, arg1, arg2);
+            Receiver((UnityEngine.Vector2[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(Vector2ArrayReceiver from)
@@ -76,9 +76,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((UnityEngine.Vector3[])arg0, arg1, arg2);
+            Receiver((UnityEngine.Vector3[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(Vector3ArrayReceiver from)
@@ -97,9 +97,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((UnityEngine.Quaternion[])arg0, arg1, arg2);
+            Receiver((UnityEngine.Quaternion[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(QuaternionArrayReceiver from)
@@ -118,9 +118,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1, int arg2)
+        public void Invoke(IList array, byte[] bytes, int index)
         {
-            Receiver((UnityEngine.Color[])arg0, arg1, arg2);
+            Receiver((UnityEngine.Color[])array, bytes, index);
         }
 
         public static ArrayMarshaller Adapt(ColorArrayReceiver from)
@@ -139,9 +139,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<int>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<int>)list, bytes);
         }
 
         public static ListMarshaller Adapt(IntListReceiver from)
@@ -160,9 +160,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<float>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<float>)list, bytes);
         }
 
         public static ListMarshaller Adapt(FloatListReceiver from)
@@ -181,9 +181,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<UnityEngine.Vector2>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<UnityEngine.Vector2>)list, bytes);
         }
 
         public static ListMarshaller Adapt(Vector2ListReceiver from)
@@ -202,9 +202,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<UnityEngine.Vector3>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<UnityEngine.Vector3>)list, bytes);
         }
 
         public static ListMarshaller Adapt(Vector3ListReceiver from)
@@ -223,9 +223,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<UnityEngine.Quaternion>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<UnityEngine.Quaternion>)list, bytes);
         }
 
         public static ListMarshaller Adapt(QuaternionListReceiver from)
@@ -244,9 +244,9 @@ namespace CompilerGenerated
             this.Receiver = from;
         }
 
-        public void Invoke(IList arg0, byte[] arg1)
+        public void Invoke(IList list, byte[] bytes)
         {
-            Receiver((System.Collections.Generic.List<UnityEngine.Color>)arg0, arg1);
+            Receiver((System.Collections.Generic.List<UnityEngine.Color>)list, bytes);
         }
 
         public static ListMarshaller Adapt(ColorListReceiver from)
