@@ -374,10 +374,10 @@ public class PlayerScript : MonoBehaviour {
 		Anim.SetInteger("Manual", 0);
 		
 		float MoveAngle = 0;
-		if (from.forward == new Vector3(1, 0, 0)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).x)*57.29578f;
-		if (from.forward == new Vector3(-1, 0, 0)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).x)*57.29578f*-1;
-		if (from.forward == new Vector3(0, 0, 1)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).z)*57.29578f;
-		if (from.forward == new Vector3(0, 0, -1)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).z)*57.29578f*-1;
+		if (from.forward == new Vector3(1, 0, 0)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).x)*Mathf.Rad2Deg;
+		if (from.forward == new Vector3(-1, 0, 0)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).x)*Mathf.Rad2Deg*-1;
+		if (from.forward == new Vector3(0, 0, 1)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).z)*Mathf.Rad2Deg;
+		if (from.forward == new Vector3(0, 0, -1)) MoveAngle = Mathf.Asin(Vector3.Cross(_transform.forward, from.up).z)*Mathf.Rad2Deg*-1;
 		
 		
 		_transform.position += from.forward*0.3f;
@@ -1329,7 +1329,6 @@ public class PlayerScript : MonoBehaviour {
 		Vector3 RayOrigin = _transform.position + Vector3.up;
 		Ray ray = new Ray (RayOrigin, Vector3.down);
 		if (Physics.Raycast(ray, out hit, 2f, GroundMask.value)) {
-			Vector3 groundNormal = hit.normal;
 	  		_transform.rotation = Quaternion.FromToRotation(_transform.up, hit.normal)*_transform.rotation;
 		}
 	}
@@ -1588,7 +1587,6 @@ public class PlayerScript : MonoBehaviour {
 	}
 	
 	public void FallOffSlide (int dir) {
-		bool Done = false;
 		if (Sliding != null && Sliding.gameObject.layer == 12 && _transform.right*dir == Sliding.forward) {
 			DropDown();
 		}
@@ -1818,7 +1816,6 @@ public class PlayerScript : MonoBehaviour {
 			
 			
 			ReleaseTrickName();
-			float dist = Time.time - SlideTime;
 			Sounds.SlideLoop(false);
 			BalanceMeter.active = false;
 			Anim.SetInteger("Slide", 0);
