@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The custom-park editor on the menu's camera (jobs 1 to 12).
+// The custom-park editor on the menu's camera.
 public class EditorTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the editor, the session and the skater rest on.
 public class RuleTests
 {
     static PlayerScript Skater { get { return Play.Skater; } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The main menu (job 13) and the play session of a level, MenuToMap (jobs 14 to 17).
+// The main menu and the play session of a level, MenuToMap.
 public class SessionTests
 {
     [Fact]

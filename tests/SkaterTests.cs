@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The skater, PlayerScript, and the scripts it works with (jobs 18 to 27), in level 1.
+// The skater, PlayerScript, and the scripts it works with, in level 1.
 public class SkaterTests
 {
     static PlayerScript Skater { get { return Play.Skater; } }
